@@ -1,0 +1,25 @@
+using UnityEngine;
+public class startquiz1 : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+
+
+	/// <summary>
+	/// Starts the quiz from Resources path quiz1/quiz1.
+	/// </summary>
+	void OnClick()
+	{
+		var cam = GameObject.Find("Camera");
+		var script_cam = cam.GetComponent<cam_script> ();
+		script_cam.beginquiz ("quiz1/quiz1", "1");
+	}
+}

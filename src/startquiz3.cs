@@ -1,0 +1,25 @@
+using UnityEngine;
+public class startquiz3 : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+
+
+	/// <summary>
+	/// Starts the quiz from Resources path quiz3/quiz3.
+	/// </summary>
+	void OnClick()
+	{
+		var cam = GameObject.Find("Camera");
+		var script_cam = cam.GetComponent<cam_script> ();
+		script_cam.beginquiz ("quiz3/quiz3", "3");
+	}
+}
