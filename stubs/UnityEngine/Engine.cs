@@ -18,11 +18,12 @@ namespace UnityEngine
             Load(scene);
         }
 
-        /// <summary>One frame of that many seconds with those keys held: Updates and coroutines, then a level load.</summary>
+        /// <summary>One frame of that many seconds with those keys held: new Starts, Updates and coroutines, then a level load.</summary>
         public static void Frame(float seconds, params KeyCode[] keys)
         {
             Time.deltaTime = seconds;
             Input.held = keys;
+            StartAll();
             foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(Runs))
             {
                 Object.Call(b, "Update");
@@ -37,10 +38,15 @@ namespace UnityEngine
             Load(name);
         }
 
-        // Builds the scene, then runs Start on each behaviour that runs, before any click or Update reaches it.
+        // Builds the scene and starts it, so that no click or Update reaches a behaviour before its Start.
         static void Load(string scene)
         {
             scenes[scene]();
+            StartAll();
+        }
+
+        static void StartAll()
+        {
             foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => Runs(b) && !b.started))
             {
                 b.started = true;
