@@ -69,7 +69,7 @@ public class cam_script : MonoBehaviour {
 	/// Checks the answer to the previous question, then shows the next one or ends the quiz. The
 	/// default word matches no answer, so the first call only displays.
 	/// </summary>
-	public void XX(string word = "xxx")
+	public void checkAnswer(string word = "xxx")
     {
        
 		var lrasr = GameObject.Find("lright");
@@ -306,7 +306,7 @@ public class cam_script : MonoBehaviour {
 	/// Loads a question file: one question per line, fields separated by '|', question first and
 	/// the correct answer second. Lines are shuffled, then the answers within each line.
 	/// </summary>
-	public void myFunc(string path)
+	public void loadQuiz(string path)
     {
         TextAsset myTextFile = Resources.Load<TextAsset>(path);
         string qzt = myTextFile.text;
@@ -423,8 +423,8 @@ public class cam_script : MonoBehaviour {
 		this.showQustion();
 		var bg = GameObject.Find ("bg");        
 		bg.GetComponent<UI2DSprite>().sprite2D = Resources.Load("images/back2", typeof(Sprite)) as Sprite;
-		myFunc (path);
-		this.XX ();
+		loadQuiz (path);
+		this.checkAnswer ();
 		this.isQuiz0 = true;
 
 	}

@@ -11,8 +11,8 @@ public class click1 : MonoBehaviour {
         var val = GetComponentInChildren<UILabel>().text;
         var cam = GameObject.Find("Camera");
 		var script_cam = cam.GetComponent<cam_script> ();
-        // The label text is the answer; XX matches it by text.
-        script_cam.XX(val);
+        // The label text is the answer; checkAnswer matches it by text.
+        script_cam.checkAnswer(val);
         
     }
 }

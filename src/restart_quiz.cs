@@ -2,7 +2,7 @@ using UnityEngine;
 public class restart_quiz : MonoBehaviour {
 
 	/// <summary>
-	/// Resets score, position and timer and clears the question list before beginquiz, since myFunc
+	/// Resets score, position and timer and clears the question list before beginquiz, since loadQuiz
 	/// appends to it.
 	/// </summary>
 	public void checkQuiz () {

@@ -231,7 +231,7 @@ public class GameTests
     public void QuizFileSkipsBadLinesAndMarksFieldOne()
     {
         File.WriteAllText(Resource("test_quiz.txt"), "four|a|b|c\nfive|a|b|c|d\nsix|a|b|c|d|e\nseven|a|b|c|d|e|f\n\n");
-        Cam.myFunc("test_quiz");
+        Cam.loadQuiz("test_quiz");
         Assert.Equal(new[] { "five", "six" }, Cam.quests.Select(q => q.q).OrderBy(q => q));
         Assert.All(Cam.quests, q => Assert.Equal("a", new[] { q.a1, q.a2, q.a3, q.a4 }[q.right - 1]));
     }
