@@ -72,8 +72,7 @@ public class cam_script : MonoBehaviour {
 	public void checkAnswer(string word = "xxx")
     {
        
-		var lrasr = GameObject.Find("lright");
-		var ranrs = GameObject.Find("right_answer");
+		var label_right = GameObject.Find("lright");
         // question_num points one past the shown question, so its answer is at question_num - 1.
         if (this.question_num > 0)
         {
@@ -85,16 +84,16 @@ public class cam_script : MonoBehaviour {
             {
                 this.right_answers++;
 
-				var b_asc = GameObject.Find("a_ok");
-				b_asc.audio.Play();
+				var a_ok = GameObject.Find("a_ok");
+				a_ok.audio.Play();
             }
             else
             {
                 // A wrong answer costs 5 seconds; timeLeft may go below zero.
                 this.timeLeft -= 5f;
 
-				var b_asc = GameObject.Find("a_err");
-				b_asc.audio.Play();
+				var a_err = GameObject.Find("a_err");
+				a_err.audio.Play();
             }
 
         }
@@ -119,7 +118,7 @@ public class cam_script : MonoBehaviour {
             t_btn3.text = this.quests[this.question_num].a3;
             t_btn4.text = this.quests[this.question_num].a4;
 
-			lrasr.GetComponent<UILabel>().text = "" + this.right_answers + "";
+			label_right.GetComponent<UILabel>().text = "" + this.right_answers + "";
         }
         // Advances even after finishing, keeping question_num one past the last shown question.
         this.question_num++;
@@ -309,9 +308,7 @@ public class cam_script : MonoBehaviour {
 	public void loadQuiz(string path)
     {
         TextAsset myTextFile = Resources.Load<TextAsset>(path);
-        string qzt = myTextFile.text;
-
-        string[] data = qzt.Split('\n');
+        string[] data = myTextFile.text.Split('\n');
 
         System.Random rnd = new System.Random();
         // Ordering by random keys shuffles the lines.
@@ -327,7 +324,6 @@ public class cam_script : MonoBehaviour {
             {
                 string q = d[0];           
                 int right = 1;
-                int[] his = new int[4];
                 // A permutation of fields 1 to 4; slot xx shows field rndList[xx].
                 int[] rndList = Enumerable.Range(1, 4).ToArray();                
                 string eright = d[1];
@@ -348,15 +344,10 @@ public class cam_script : MonoBehaviour {
                 }
 
                 
-                his[0] = rndList[0];
-                his[1] = rndList[1];
-                his[2] = rndList[2];
-                his[3] = rndList[3];
-
-                string a1 = d[his[0]];
-                string a2 = d[his[1]];
-                string a3 = d[his[2]];
-                string a4 = d[his[3]];
+                string a1 = d[rndList[0]];
+                string a2 = d[rndList[1]];
+                string a3 = d[rndList[2]];
+                string a4 = d[rndList[3]];
 
                 Question qq = new Question(q, a1, a2, a3, a4, right);
 

@@ -19,8 +19,8 @@ public class clearscore : MonoBehaviour {
 	/// </summary>
 	void OnClick()
 	{
-		var t_lv = GameObject.Find("lscore1").GetComponent<UILabel>();
-		t_lv.text = "";
+		var t_scores = GameObject.Find("lscore1").GetComponent<UILabel>();
+		t_scores.text = "";
 		PlayerPrefs.DeleteAll();
 
 

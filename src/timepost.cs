@@ -77,13 +77,12 @@ public class timepost : MonoBehaviour
     {
         _time += Time.deltaTime;
         int seconds = 10;
-        float answer = (float)seconds;
 
         // Reports go out only while _market is non-empty, but the timer keeps accumulating
         // regardless.
         if (_market != string.Empty)
         {
-            if (_time > answer)
+            if (_time > seconds)
             {
                 // Resetting to zero rather than subtracting drops the overshoot, so each interval
                 // runs slightly longer than 10 seconds.
