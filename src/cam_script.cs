@@ -360,7 +360,7 @@ public class cam_script : MonoBehaviour {
 
     }
 	
-	public void showQustion()
+	public void showQuestion()
 	{
         this.menu.SetActive(false);
         container1.SetActive(true);
@@ -411,7 +411,7 @@ public class cam_script : MonoBehaviour {
 	/// </summary>
 	public void beginquiz(string path, string num)
 	{
-		this.showQustion();
+		this.showQuestion();
 		var bg = GameObject.Find ("bg");        
 		bg.GetComponent<UI2DSprite>().sprite2D = Resources.Load("images/back2", typeof(Sprite)) as Sprite;
 		loadQuiz (path);
